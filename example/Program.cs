@@ -65,7 +65,9 @@ public static class Program {
 			Touches(Touch(400, 100, TouchPhase.Began), Touch(100, 300, TouchPhase.Began));
 			Touches(Touch(410, 105, TouchPhase.Moved), Touch(104, 303, TouchPhase.Moved));
 			Console.Write("  one finger swipes on the gun, another on empty screen:"); Show();
-			Touches(Touch(410, 105, TouchPhase.Ended), Touch(104, 303, TouchPhase.Ended));
+			Touches(Touch(410, 105, TouchPhase.Ended), Touch(104, 303, TouchPhase.Stationary));
+			Console.Write("  the gun's touch lifted:"); Show();
+			Touches(Touch(104, 303, TouchPhase.Ended));
 			Touches();
 		}
 		else {

@@ -8,8 +8,10 @@ public static class HeyzapAds {
 	public const int FLAG_NO_OPTIONS = 0;
 	internal static bool started;
 
+	// A start begins a new session: no ad cached, no callback waiting.
 	public static void start(string publisherId, int flags) {
 		started = true;
+		HZInterstitialAd.Clear();
 	}
 }
 
@@ -43,6 +45,11 @@ public static class HZInterstitialAd {
 		else {
 			Report("failed", tag);
 		}
+	}
+
+	internal static void Clear() {
+		available.Clear();
+		pending.Clear();
 	}
 
 	static void Report(string state, string tag) {
