@@ -78,7 +78,6 @@ public static class Program {
 			Console.Write("  mouse drag started on the gun:"); Show();
 			Mouse(410, 105, false);
 		}
-		scene.player.GetComponent<FPSInputController>().StopGunSwipe();
 
 		Step("7. Gestures");
 		Touches(Touch(100, 300, TouchPhase.Began));
@@ -88,7 +87,6 @@ public static class Program {
 		Touches(Touch(420, 90, TouchPhase.Moved));
 		Touches(Touch(420, 90, TouchPhase.Ended));
 		Touches();
-		scene.player.GetComponent<FPSInputController>().StopGunSwipe();
 
 		Step("8. Zombie alert");
 		scene.enemy.transform.position = scene.player.transform.position + new Vector3(0f, 0f, 20f);
