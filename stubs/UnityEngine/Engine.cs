@@ -86,7 +86,7 @@ namespace UnityEngine {
 		public static void Load(string name) {
 			pendingLevel = null;
 			foreach (GameObject g in GameObject.all.ToArray()) {
-				if (g && !g.kept) g.DestroyNow();
+				if (g && !g.kept && g.transform.parent == null) g.DestroyNow();
 			}
 			Application.loadedLevelName = name;
 			scenes[name]();
