@@ -175,7 +175,7 @@ public static class Program {
 		Console.WriteLine("== " + title);
 	}
 
-	static void Frames(int count) {
+	public static void Frames(int count) {
 		for (int i = 0; i < count; i++) Engine.Frame(0.25f);
 	}
 
@@ -204,16 +204,16 @@ public static class Program {
 		scene.hud.SendMessage(message, new MovingJoystick { joystickName = name, joystickValue = new Vector2(x, y) });
 	}
 
-	static Touch Touch(float x, float y, TouchPhase phase) {
+	public static Touch Touch(float x, float y, TouchPhase phase) {
 		return new Touch { position = new Vector2(x, y), phase = phase };
 	}
 
-	static void Touches(params Touch[] touches) {
+	public static void Touches(params Touch[] touches) {
 		Input.touches = touches;
 		Frames(1);
 	}
 
-	static void Mouse(float x, float y, bool held) {
+	public static void Mouse(float x, float y, bool held) {
 		Input.mousePosition = new Vector3(x, y, 0f);
 		Input.mouseHeld = held;
 		Frames(1);

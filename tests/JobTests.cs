@@ -57,10 +57,10 @@ public class JobTests {
 		GameScene scene = Play.Load();
 		scene.buttons.PausePressed();
 		float time = Time.time;
-		Play.Frames(2);
+		Program.Frames(2);
 		Assert.True(Time.time == time && Play.Hud.pauseGroup.activeSelf);
 		scene.buttons.ResumePressed();
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(Time.time > time && !Play.Hud.pauseGroup.activeSelf);
 	}
 
@@ -79,27 +79,27 @@ public class JobTests {
 	[Fact]
 	public void MouseDragWalksFromEmptyScreenAndAimsAndFiresFromTheGun() {
 		GameScene scene = Play.Load();
-		Play.Mouse(100, 300, true);
-		Play.Mouse(104, 303, true);
+		Program.Mouse(100, 300, true);
+		Program.Mouse(104, 303, true);
 		Assert.True(scene.Controls().walk == new Vector2(4f, 3f) && !scene.Controls().firing);
-		Play.Mouse(104, 303, false);
+		Program.Mouse(104, 303, false);
 		Assert.Equal(Vector2.zero, scene.Controls().walk);
 
-		Play.Mouse(400, 100, true);
-		Play.Mouse(410, 105, true);
+		Program.Mouse(400, 100, true);
+		Program.Mouse(410, 105, true);
 		Assert.True(scene.Controls().look == new Vector2(10f, 5f) && scene.Controls().firing && scene.Controls().walk == Vector2.zero);
 	}
 
 	[Fact]
 	public void OnAPhoneOneTouchFiresOnTheGunWhileAnotherWalks() {
 		GameScene scene = Play.Load(RuntimePlatform.Android);
-		Play.Touches(Play.Touch(400, 100, TouchPhase.Began), Play.Touch(100, 300, TouchPhase.Began));
-		Play.Touches(Play.Touch(410, 105, TouchPhase.Moved), Play.Touch(104, 303, TouchPhase.Moved));
+		Program.Touches(Program.Touch(400, 100, TouchPhase.Began), Program.Touch(100, 300, TouchPhase.Began));
+		Program.Touches(Program.Touch(410, 105, TouchPhase.Moved), Program.Touch(104, 303, TouchPhase.Moved));
 		Assert.True(scene.Controls().look == new Vector2(10f, 5f) && scene.Controls().firing && scene.Controls().walk == new Vector2(4f, 3f));
 		// When the gun's touch ends, the walking one becomes the first of the touches.
-		Play.Touches(Play.Touch(410, 105, TouchPhase.Ended), Play.Touch(104, 303, TouchPhase.Stationary));
+		Program.Touches(Program.Touch(410, 105, TouchPhase.Ended), Program.Touch(104, 303, TouchPhase.Stationary));
 		Assert.True(!scene.Controls().firing && scene.Controls().walk == new Vector2(4f, 3f));
-		Play.Touches(Play.Touch(104, 303, TouchPhase.Ended));
+		Program.Touches(Program.Touch(104, 303, TouchPhase.Ended));
 		Assert.Equal(Vector2.zero, scene.Controls().walk);
 	}
 
@@ -107,12 +107,12 @@ public class JobTests {
 	public void GesturesAreLoggedWithTheirPositions() {
 		Play.Load();
 		string log = Play.Log(() => {
-			Play.Touches(Play.Touch(100, 300, TouchPhase.Began));
-			Play.Touches(Play.Touch(102, 301, TouchPhase.Moved));
-			Play.Touches(Play.Touch(102, 301, TouchPhase.Ended));
-			Play.Touches(Play.Touch(400, 100, TouchPhase.Began));
-			Play.Touches(Play.Touch(420, 90, TouchPhase.Moved));
-			Play.Touches(Play.Touch(420, 90, TouchPhase.Ended));
+			Program.Touches(Program.Touch(100, 300, TouchPhase.Began));
+			Program.Touches(Program.Touch(102, 301, TouchPhase.Moved));
+			Program.Touches(Program.Touch(102, 301, TouchPhase.Ended));
+			Program.Touches(Program.Touch(400, 100, TouchPhase.Began));
+			Program.Touches(Program.Touch(420, 90, TouchPhase.Moved));
+			Program.Touches(Program.Touch(420, 90, TouchPhase.Ended));
 		});
 		Assert.Equal("touch start (100.0, 300.0)|touch move (102.0, 301.0)|swipe start (102.0, 301.0)|swipe move (102.0, 301.0)|swipe end (102.0, 301.0)|touch end (102.0, 301.0)|"
 			+ "touch start (400.0, 100.0)|touch move (420.0, 90.0)|drag start (420.0, 90.0)|drag move (420.0, 90.0)|drag end (420.0, 90.0)|touch end (420.0, 90.0)",
@@ -123,10 +123,10 @@ public class JobTests {
 	public void AnEnemyNearBlinksTheAlertEveryHalfSecondUntilNoneIsNear() {
 		GameScene scene = Play.Load();
 		scene.enemy.transform.position = new Vector3(0f, 0f, 20f);
-		bool[] shown = Enumerable.Range(0, 5).Select(i => { Play.Frames(1); return Play.Hud.zombieAlertLabel.gameObject.activeSelf; }).ToArray();
+		bool[] shown = Enumerable.Range(0, 5).Select(i => { Program.Frames(1); return Play.Hud.zombieAlertLabel.gameObject.activeSelf; }).ToArray();
 		Assert.Equal(new[] { true, true, false, false, true }, shown);
 		scene.enemy.transform.position = new Vector3(0f, 0f, 30f);
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.False(Play.Hud.zombieAlertLabel.gameObject.activeSelf);
 	}
 
@@ -134,7 +134,7 @@ public class JobTests {
 	public void AnEnemyWhoseRendererBecomesInvisibleIsDestroyed() {
 		GameScene scene = Play.Load();
 		scene.enemy.GetComponentsInChildren<EnemyRenderer>()[0].gameObject.SendMessage("OnBecameInvisible");
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(scene.enemy == null);
 	}
 
@@ -145,9 +145,9 @@ public class JobTests {
 		flag.SendMessage("OnTriggerEnter", scene.player.GetComponent<Collider>());
 		Assert.True(Controller.IsFlagCollected(Constants.CollectableType.kCollectableUSA) && Play.Hud.flagCollection.usaLabel.text == "1");
 		Assert.False(flag.GetComponent<Collider>().enabled || flag.GetComponent<Renderer>().enabled);
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(flag && flag.GetComponent<AudioSource>().isPlaying);
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(flag == null);
 	}
 
@@ -159,11 +159,11 @@ public class JobTests {
 		Assert.True(scene.police.GetComponent<Animation>().IsPlaying("Run"));
 
 		scene.civilian.gameObject.SendMessage("ApplyDamage", new DamagePackage { Damage = 60 });
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(scene.civilian == null && Play.Hud.killsLabel.text == "1" && GameObject.FindGameObjectWithTag("Ragdoll"));
 
 		CharacterSystem player = scene.player.GetComponent<CharacterSystem>();
-		for (int i = 0; i < 40 && player.health > 0; i++) Play.Frames(1);
+		for (int i = 0; i < 40 && player.health > 0; i++) Program.Frames(1);
 		Assert.Equal(0, player.health);
 		Assert.InRange(Vector3.Distance(scene.police.transform.position, scene.player.transform.position), 1.5f, 3f);
 		Assert.True(scene.police.GetComponent<Animation>().IsPlaying("Idle") && scene.police.GetComponent<Rigidbody>().velocity == Vector3.zero);
@@ -172,11 +172,11 @@ public class JobTests {
 	[Fact]
 	public void ThePlayersDeathHidesTheMenuOnceAndAsksForOneInterstitial() {
 		GameScene scene = Play.Load(RuntimePlatform.Android);
-		Play.Frames(3);
+		Program.Frames(3);
 		string log = Play.Log(() => {
 			scene.player.GetComponent<CharacterSystem>().ApplyDamage(100, Vector3.forward, "");
 			Play.Hud.CheckForGameOverAd();
-			Play.Frames(2);
+			Program.Frames(2);
 		});
 		Assert.True(scene.menuUI.All(m => !m.activeSelf));
 		Assert.Single(Regex.Matches(log, "interstitial ad 'default' shown"));
@@ -189,7 +189,7 @@ public class JobTests {
 	public void TheFirstFetchedAdShowsAtLaunchOnAPhoneUnlessPro(RuntimePlatform platform, bool pro, string expected) {
 		string log = Play.Log(() => {
 			Play.Load(platform, pro: pro);
-			Play.Frames(4);
+			Program.Frames(4);
 		});
 		Controller.isProVersion = false;
 		Assert.Equal(expected, string.Join("|", log.Trim().Split('\n').Where(l => !l.StartsWith("Warning"))));
@@ -203,7 +203,7 @@ public class JobTests {
 		Play.Hud.UpdateKills();
 		scene.buttons.PausePressed();
 		scene.buttons.RespawnPressed();
-		Play.Frames(2);
+		Program.Frames(2);
 
 		Assert.NotSame(scene, GameScene.current);
 		Assert.True(Time.timeScale == 1f && Play.Hud.killsLabel.text == "0" && Play.Hud.highScoreLabel.text == "2");
@@ -213,9 +213,9 @@ public class JobTests {
 	[Fact]
 	public void TheChangeColliderBoxIsResizedOneSecondAfterStart() {
 		GameScene scene = Play.Load();
-		Play.Frames(3);
+		Program.Frames(3);
 		Assert.Equal(new Vector3(100f, 100f, 7f), scene.changedBox.size);
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.Equal(new Vector3(130f, 130f, 7f), scene.changedBox.size);
 	}
 
@@ -238,11 +238,11 @@ public class JobTests {
 		GameScene scene = Play.Load();
 		InvGameItem sword = scene.equipment.GetItem(InvBaseItem.Slot.Weapon), axe = scene.bag.GetItem(0);
 		scene.weaponSlot.gameObject.SendMessage("OnClick");
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(scene.equipment.GetItem(InvBaseItem.Slot.Weapon) == null && scene.hand.gameObject.GetComponentsInChildren<Transform>().Length == 1);
 		scene.bagSlot.gameObject.SendMessage("OnClick");
 		scene.weaponSlot.gameObject.SendMessage("OnClick");
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(scene.bag.GetItem(0) == sword && scene.equipment.GetItem(InvBaseItem.Slot.Weapon) == axe);
 		Assert.Equal("AxeModel(Clone)", scene.hand.gameObject.GetComponentsInChildren<Transform>()[1].gameObject.name);
 	}

@@ -21,16 +21,12 @@ static class Play {
 		typeof(Controller).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		GameScene.Register();
 		Engine.Load("Game");
-		Frames(1);
+		Program.Frames(1);
 		return GameScene.current;
 	}
 
 	public static void FreshPrefs() {
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
-	}
-
-	public static void Frames(int count) {
-		for (int i = 0; i < count; i++) Engine.Frame(0.25f);
 	}
 
 	public static string Log(Action action) {
@@ -39,21 +35,6 @@ static class Play {
 		Console.SetOut(log);
 		try { action(); } finally { Console.SetOut(console); }
 		return log.ToString();
-	}
-
-	public static void Touches(params Touch[] touches) {
-		Input.touches = touches;
-		Frames(1);
-	}
-
-	public static Touch Touch(float x, float y, TouchPhase phase) {
-		return new Touch { position = new Vector2(x, y), phase = phase };
-	}
-
-	public static void Mouse(float x, float y, bool held) {
-		Input.mousePosition = new Vector3(x, y, 0f);
-		Input.mouseHeld = held;
-		Frames(1);
 	}
 
 	public static FPSInputController Controls(this GameScene scene) {

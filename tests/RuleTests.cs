@@ -27,7 +27,7 @@ public class RuleTests {
 		plain.AddComponent<Renderer>();
 		plain.AddComponent<Collectable>();
 		plain.SendMessage("OnTriggerEnter", scene.player.GetComponent<Collider>());
-		Play.Frames(1);
+		Program.Frames(1);
 		Assert.True(scene.flags[0].GetComponent<Collider>().enabled && plain == null && !PlayerPrefs.HasKey(""));
 	}
 
@@ -39,22 +39,22 @@ public class RuleTests {
 		GameObject untagged = new GameObject("Crate");
 		untagged.layer = GameScene.EnemyLayer;
 		untagged.AddComponent<BoxCollider>();
-		Play.Frames(2);
+		Program.Frames(2);
 		Assert.False(Play.Hud.zombieAlertLabel.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void AGunHeldStillLowersTheAimAndNoSwipeCountsWhilePaused() {
 		GameScene scene = Play.Load();
-		Play.Mouse(400, 100, true);
-		Play.Mouse(410, 105, true);
-		Play.Mouse(410, 105, true);
+		Program.Mouse(400, 100, true);
+		Program.Mouse(410, 105, true);
+		Program.Mouse(410, 105, true);
 		Assert.InRange(scene.Controls().look.x, 0.1f, 9.9f);
-		Play.Mouse(410, 105, false);
+		Program.Mouse(410, 105, false);
 
 		scene.buttons.PausePressed();
-		Play.Mouse(100, 300, true);
-		Play.Mouse(150, 350, true);
+		Program.Mouse(100, 300, true);
+		Program.Mouse(150, 350, true);
 		Assert.Equal(Vector2.zero, scene.Controls().walk);
 	}
 

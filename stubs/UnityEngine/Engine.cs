@@ -39,11 +39,9 @@ namespace UnityEngine {
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => !b.started)) {
-				if (b && b.gameObject.activeInHierarchy) {
-					b.started = true;
-					b.Send("Start", null);
-				}
+			foreach (MonoBehaviour b in Running(false)) {
+				b.started = true;
+				b.Send("Start", null);
 			}
 			if (Time.timeScale > 0) {
 				SendAll("FixedUpdate");
@@ -105,9 +103,14 @@ namespace UnityEngine {
 			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
 		}
 
+		// Checked as each is reached, since an earlier one may destroy or deactivate it.
+		static IEnumerable<MonoBehaviour> Running(bool started) {
+			return Live<MonoBehaviour>().Where(b => b.started == started && b && b.gameObject.activeInHierarchy);
+		}
+
 		static void SendAll(string message) {
-			foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => b.started)) {
-				if (b && b.gameObject.activeInHierarchy) b.Send(message, null);
+			foreach (MonoBehaviour b in Running(true)) {
+				b.Send(message, null);
 			}
 		}
 	}
