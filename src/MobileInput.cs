@@ -113,14 +113,20 @@ public class MobileInput : MonoBehaviour {
 					}
 					else if (i == gunTouchIndex) {
 						//stop shooting
-						if (gunTouchIndex == 0 && movingTouchIndex != -1) {
-							movingTouchIndex = 0;
-						}
 						gunStartingPos = Vector2.zero;
 						gunTouchIndex = -1;
 						isGunSelected = false;
 						fpsInput.StopGunSwipe();
 					}
+				}
+
+				//once the first touch has ended, the second is the first from the next frame on
+				if (i == 1 && (Input.touches[0].phase == TouchPhase.Ended ||
+				               Input.touches[0].phase == TouchPhase.Canceled)) {
+					if (movingTouchIndex == 1)
+						movingTouchIndex = 0;
+					if (gunTouchIndex == 1)
+						gunTouchIndex = 0;
 				}
 			}
 		}
@@ -138,6 +144,8 @@ public class MobileInput : MonoBehaviour {
 			if (Input.GetMouseButtonUp(0)) {
 				isDragging = false;
 				moveStartingPos = Vector2.zero;
+				if (isGunSelected == true)
+					fpsInput.StopGunSwipe();
 				isGunSelected = false;
 				fpsInput.StopSwipe();
 			}

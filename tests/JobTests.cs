@@ -101,6 +101,18 @@ public class JobTests {
 		Assert.True(!scene.Controls().firing && scene.Controls().walk == new Vector2(4f, 3f));
 		Program.Touches(Program.Touch(104, 303, TouchPhase.Ended));
 		Assert.Equal(Vector2.zero, scene.Controls().walk);
+		// When the walking touch ends first, the gun's one becomes the first.
+		Program.Touches(Program.Touch(100, 300, TouchPhase.Began), Program.Touch(400, 100, TouchPhase.Began));
+		Program.Touches(Program.Touch(100, 300, TouchPhase.Ended), Program.Touch(410, 105, TouchPhase.Moved));
+		Program.Touches(Program.Touch(430, 110, TouchPhase.Moved));
+		Assert.Equal(new Vector2(20f, 5f), scene.Controls().look);
+		Program.Touches(Program.Touch(430, 110, TouchPhase.Ended));
+		Assert.False(scene.Controls().firing);
+		// Both lifted in the same frame.
+		Program.Touches(Program.Touch(400, 100, TouchPhase.Began), Program.Touch(100, 300, TouchPhase.Began));
+		Program.Touches(Program.Touch(410, 105, TouchPhase.Moved), Program.Touch(104, 303, TouchPhase.Moved));
+		Program.Touches(Program.Touch(410, 105, TouchPhase.Ended), Program.Touch(104, 303, TouchPhase.Ended));
+		Assert.True(scene.Controls().walk == Vector2.zero && !scene.Controls().firing);
 	}
 
 	[Fact]
