@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Simple script that can be attached to a game object to automatically equip them at start.
 /// </summary>

@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Simple script showing how to tie clicking on an object to the process of equipping a random item.
 /// </summary>

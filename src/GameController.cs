@@ -1,7 +1,6 @@
-#region API
 using System;
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Scene-wide HUD and game-state controller. Other scripts reach it through SharedController, which
 /// returns the first instance that ran Awake.

@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Point on a model where the prefab of an equipped item gets attached.
 /// </summary>

@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Shootable person. The police type stays idle until Help is called, then chases and arrests the
 /// player.

@@ -1,7 +1,6 @@
-#region API
 using System;
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Integers are stored as strings under a changed key: "&lt;hash&gt;&lt;key&gt;" holding
 /// "&lt;hash&gt;$&lt;value&gt;".

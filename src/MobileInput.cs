@@ -1,7 +1,6 @@
-#region API
 using System;
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Swipe input. A swipe starting on the gun fires; a swipe starting anywhere else moves the player.
 /// </summary>

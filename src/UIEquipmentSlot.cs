@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// Slot that can be found within the equipment window.
 /// </summary>

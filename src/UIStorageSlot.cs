@@ -1,6 +1,5 @@
-#region API
 using UnityEngine;
-#endregion
+
 /// <summary>
 /// A single generic item slot used within the inventory.
 /// </summary>
