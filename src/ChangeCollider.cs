@@ -17,7 +17,7 @@ public class ChangeCollider : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(1f);
 
-		BoxCollider bc = gameObject.GetComponent<BoxCollider>() as BoxCollider;
+		BoxCollider bc = gameObject.GetComponent<BoxCollider>();
 
 		// Sets only x and y to 130 and keeps the current depth.
 		bc.size = new Vector3(130, 130, bc.size.z);

@@ -82,7 +82,7 @@ public static class Controller {
 		}
 		// For kCollectableNone or an unlisted type the key stays empty and the value is written
 		// under the empty key.
-		KTPlayerPrefs.SetString(key, "alsdkaslklkl");;
+		KTPlayerPrefs.SetString(key, "alsdkaslklkl");
 	}
 
 	public static bool IsFlagCollected(Constants.CollectableType type)
@@ -127,8 +127,6 @@ public static class Controller {
 	/// </summary>
 	private static int GetValue(string key)
 	{
-		int val = KTPlayerPrefs.GetInt(key);
-
-		return val;
+		return KTPlayerPrefs.GetInt(key);
 	}
 }

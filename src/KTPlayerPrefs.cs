@@ -47,9 +47,8 @@ public static class KTPlayerPrefs {
 			// Data without a '$' part, or with an unparsable number after it, reads as 0.
 			if (chars.Length > 1) {
 				//valid key
-				string str = chars[1];
 				int val = 0;
-				int.TryParse(str, out val);
+				int.TryParse(chars[1], out val);
 				return val;
 			}
 			else {
@@ -61,21 +60,13 @@ public static class KTPlayerPrefs {
 	}
 
 	static string GetKey(string key) {
-		string newKey = string.Empty;
-		
 		//change key to make it more secure from changes
-		newKey = string.Empty+ key.GetHashCode()+key;
-		
-		return newKey;
+		return string.Empty+ key.GetHashCode()+key;
 	}
 
 	static string GetValue(int val) {
 		//store hash code of the value and value itself
-		string key = string.Empty;
-		
-		key = string.Empty +val.GetHashCode() + "$" + val;
-		
-		return key;
+		return string.Empty +val.GetHashCode() + "$" + val;
 	}
 
 }

@@ -28,7 +28,6 @@ public class UIEquipmentSlot : UIItemSlot
 	{
 		// Without equipment, the item itself is returned as the old one, so the caller keeps what
 		// it offered.
-		InvGameItem old = (equipment != null) ? equipment.Replace(slot, item) : item;
-		return old;
+		return (equipment != null) ? equipment.Replace(slot, item) : item;
 	}
 }

@@ -28,7 +28,6 @@ public class UIStorageSlot : UIItemSlot
 	{
 		// Without storage, the item itself is returned as the old one, so the caller keeps what it
 		// offered.
-		InvGameItem old = (storage != null) ? storage.Replace(slot, item) : item;
-		return old;
+		return (storage != null) ? storage.Replace(slot, item) : item;
 	}
 }
