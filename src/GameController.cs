@@ -77,30 +77,30 @@ public class GameController : MonoBehaviour {
 		fpsInput = GameObject.FindObjectOfType<FPSInputController>().GetComponent<FPSInputController>();
 
 		// Flags collected in earlier sessions are removed so they cannot be picked up again.
-		bool otherGames = Controller.IsFlagCollected(Constants.CollectableType.kCollectableJapan);
+		bool isCollected = Controller.IsFlagCollected(Constants.CollectableType.kCollectableJapan);
 
-		if (otherGames) {
+		if (isCollected) {
 			//remove flag
 			Destroy(japanFlag);
 		}
 
-		otherGames = Controller.IsFlagCollected(Constants.CollectableType.kCollectableBritan);
-		if (otherGames) {
+		isCollected = Controller.IsFlagCollected(Constants.CollectableType.kCollectableBritan);
+		if (isCollected) {
 			Destroy(britanFlag);
 		}
 
-		otherGames = Controller.IsFlagCollected(Constants.CollectableType.kCollectableNorway);
-		if (otherGames) {
+		isCollected = Controller.IsFlagCollected(Constants.CollectableType.kCollectableNorway);
+		if (isCollected) {
 			Destroy(norwayFlag);
 		}
 
-		otherGames = Controller.IsFlagCollected(Constants.CollectableType.kCollectableUSA);
-		if (otherGames) {
+		isCollected = Controller.IsFlagCollected(Constants.CollectableType.kCollectableUSA);
+		if (isCollected) {
 			Destroy(usaFlag);
 		}
 
-		otherGames = Controller.IsFlagCollected(Constants.CollectableType.kCollectableSweden);
-		if (otherGames) {
+		isCollected = Controller.IsFlagCollected(Constants.CollectableType.kCollectableSweden);
+		if (isCollected) {
 			Destroy(swedenFlag);
 		}
 

@@ -42,13 +42,13 @@ public static class KTPlayerPrefs {
 		string data = PlayerPrefs.GetString(GetKey(key));
 
 		if (data != null) {
-			string[] chars = data.Split('$');
+			string[] parts = data.Split('$');
 			
 			// Data without a '$' part, or with an unparsable number after it, reads as 0.
-			if (chars.Length > 1) {
+			if (parts.Length > 1) {
 				//valid key
 				int val = 0;
-				int.TryParse(chars[1], out val);
+				int.TryParse(parts[1], out val);
 				return val;
 			}
 			else {
